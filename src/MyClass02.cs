@@ -256,13 +256,13 @@ namespace WindowsForms06
         public int GetDataBlockCounter(int BlockSize)
         {
             int counter = 0;
-            // The integer quotient is returned: 1000 bytes with BlockSize 256 give 3. A BlockSize
-            // of 0 throws DivideByZeroException.
+            // A last incomplete block counts too: 1000 bytes with BlockSize 256 give 4. A
+            // BlockSize of 0 throws DivideByZeroException.
             counter = DataByteCounter / BlockSize;
 
             if ((DataByteCounter % BlockSize) != 0) /* last incomplete block */
             {
-                DataBlockCounter++;
+                counter++;
             }
 
             DataBlockCounter = counter;

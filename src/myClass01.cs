@@ -326,10 +326,9 @@ namespace WindowsForms06
 
         /// <summary>
         /// The two-byte form of EraseMemory: the count-1 and each sector number go out big-endian.
-        /// For example, sectors 1..2 give 00 01 00 01 00 02 02. The final reply byte is not
-        /// returned.
+        /// For example, sectors 1..2 give 00 01 00 01 00 02 02.
         /// </summary>
-        public void ExtendedEraseMemory(int StartSector, int StopSector)
+        public byte ExtendedEraseMemory(int StartSector, int StopSector)
         {
             byte[] baRequest = new byte[2]{0x44,0xBB};
             byte bResponse = 0;
@@ -354,6 +353,8 @@ namespace WindowsForms06
                 baControl[baControl.Length - 1] = Xorbyte;
                 bResponse = RequestWaitAck(baControl);
             }
+
+            return bResponse;
         }
 
         /// <summary>
