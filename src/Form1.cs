@@ -29,7 +29,11 @@ namespace WindowsForms06
         private const int BlockSize = 256;
 
         private bool stm32f100 = false;
-        private int flashEnd = 0x08100000;
+
+        private int FlashEnd
+        {
+            get { return stm32f100 ? 0x08020000 : 0x08100000; }
+        }
 
         public Form1()
         {
@@ -107,7 +111,6 @@ namespace WindowsForms06
         public void SelectChip(bool f100)
         {
             stm32f100 = f100;
-            flashEnd = f100 ? 0x08020000 : 0x08100000;
         }
         //-----------------------------------------
         private int GetIndexOfSector(int address)
@@ -219,8 +222,8 @@ namespace WindowsForms06
             hexFile = hex;
             Log("Файл " + fileName + " загружен");
             Log("Начальный адрес: 0x" + hex.GetStartAddress().ToString("X8"));
-            Log("Старший адрес: 0x" + hex.GetHighestAddress(flashEnd).ToString("X8"));
-            Log("Байт данных: " + hex.GetDataByteCounter(flashEnd));
+            Log("Старший адрес: 0x" + hex.GetHighestAddress(FlashEnd).ToString("X8"));
+            Log("Байт данных: " + hex.GetDataByteCounter(FlashEnd));
             Log("Блоков по " + BlockSize + " байт: " + hex.GetDataBlockCounter(BlockSize));
             Log("Записей: данных " + hex.CtrDataStr + ", адреса " + hex.CtrExtAddrStr + ", сегмента " + hex.CtrSegmAddrStr
                 + ", стартового адреса " + hex.CtrStartLinearAddrStr + ", конца файла " + hex.CtrEofStr);
@@ -234,11 +237,10 @@ namespace WindowsForms06
                 Log("HEX-файл не загружен!");
                 return false;
             }
-            int start = hexFile.GetStartAddress();
             byte response;
             if (stm32f100)
             {
-                response = EraseSectors(map100.GetIndexOfSector(start), map100.GetIndexOfSector(hexFile.GetHighestAddress(flashEnd)));
+                response = EraseSectors(map100.GetIndexOfSector(hexFile.GetStartAddress()), map100.GetIndexOfSector(hexFile.GetHighestAddress(FlashEnd)));
             }
             else
             {
@@ -249,8 +251,9 @@ namespace WindowsForms06
                 return false;
             }
 
+            int start;
             byte[] data;
-            hexFile.HexToBin(out start, out data, flashEnd);
+            hexFile.HexToBin(out start, out data, FlashEnd);
             int blocks = hexFile.GetDataBlockCounter(BlockSize);
             for (int i = 0; i < blocks; i++)
             {
