@@ -101,10 +101,13 @@ namespace WindowsForms06
 
 		public void CreateIntelHexStringArray(int StartAddr, byte[] BinData, out string[] sArray)
 		{
-			// One extended-address record per started 64 KB block, e.g. 70000 bytes gives 2; this
-			// sizes the array together with the data lines and the EOF line.
-			int iExtCnt = (BinData.Length / 65536);
-			if ((BinData.Length % 65536) > 0)
+			// One extended-address record per 64 KB block that a record starts in: iSpan runs from
+			// the start of the block of StartAddr to the first byte of the last 16-byte record.
+			// 70000 bytes from 0x08000000 give 2, and so do 1024 bytes from 0x0800FE00; an empty
+			// array gets one. This sizes the array together with the data lines and the EOF line.
+			int iSpan = (StartAddr & 0xFFFF) + (Math.Max(BinData.Length - 1, 0) / 16) * 16 + 1;
+			int iExtCnt = (iSpan / 65536);
+			if ((iSpan % 65536) > 0)
 			{
 				iExtCnt++;
 			}
@@ -118,7 +121,8 @@ namespace WindowsForms06
 
 			int iByteCtr = 0;
 			int CurAddr = StartAddr;
-			ushort DataAddr = 0;
+			// Data records carry the low 16 bits of the address, the 04 records the high ones.
+			ushort DataAddr = (ushort)StartAddr;
 
 			int iStr = 0;
 
@@ -139,14 +143,14 @@ namespace WindowsForms06
 					}
 					CreateDataString(DataAddr, data, out str[iStr]);
 					iStr++;
-					// DataAddr is a ushort, so after 4096 lines it wraps to 0, matching the new
-					// extended-address record written at each 64 KB step.
+					// DataAddr is a ushort: past 0xFFFF it wraps below 16, so the next record starts
+					// in the next 64 KB block and an extended-address record goes before it.
 					DataAddr += 16;
 					iByteCtr += iMaxBytesPerLine;
 
 					// No extended-address record after the final block, otherwise the array would
 					// overflow its precomputed size.
-					if ((iByteCtr%65536) == 0 && iByteCtr != BinData.Length)
+					if (DataAddr < iMaxBytesPerLine && iByteCtr != BinData.Length)
 					{
 						CurAddr += 65536;
 						CreateExtAddrString(CurAddr, out str[iStr++]);
@@ -181,7 +185,7 @@ namespace WindowsForms06
 					DataAddr += 16;
 					iByteCtr += iMaxBytesPerLine;
 
-					if ((iByteCtr%65536) == 0 && iByteCtr != BinData.Length)
+					if (DataAddr < iMaxBytesPerLine && iByteCtr < BinData.Length)
 					{
 						CurAddr += 65536;
 						MessageBox.Show("ByteCtr = " + iByteCtr.ToString("D")

@@ -82,6 +82,7 @@ namespace WindowsForms06
                     // shorter than 11 characters gets only this one.
                     MessageBox.Show("Строка:\n " + temp + '\n' + "Не соответствует формату Intel HEX!", "blstm32f407.exe");
                     res = 0x00;
+                    sr.Close();
                     return res;
                 }
             }

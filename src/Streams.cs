@@ -12,8 +12,7 @@ namespace WindowsForms06
             string[] tmp = new string[] { };
             int i = 0;
 
-            // Errors are written to the console, and the lines read before the failure are
-            // returned.
+            // Errors are written to the console and thrown on to the caller.
             try
             {
                 // Printed before the file is actually opened.
@@ -34,6 +33,7 @@ namespace WindowsForms06
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
             return tmp;
         }
@@ -42,13 +42,14 @@ namespace WindowsForms06
         {
             // Passing false overwrites an existing file. Encoding.Default is the system ANSI code
             // page on .NET Framework.
-            StreamWriter sw = new StreamWriter(FileName, false, System.Text.Encoding.Default);
-
-            for (int i = 0; i < ArrayOfStrings.Length; i++)
-            {  
-                sw.WriteLine(ArrayOfStrings[i]);
+            using (StreamWriter sw = new StreamWriter(FileName, false, System.Text.Encoding.Default))
+            {
+                for (int i = 0; i < ArrayOfStrings.Length; i++)
+                {  
+                    sw.WriteLine(ArrayOfStrings[i]);
+                }
+                sw.Close();
             }
-            sw.Close();
         }
         //------------------------------------------------
         //------------------------------------------------
@@ -84,9 +85,9 @@ namespace WindowsForms06
             }
             catch (Exception e)
             {
-                // On error the array is returned as it stood: empty if the failure came before
-                // sizing, otherwise full length with unread bytes left at 0.
+                // Written to the console and thrown on to the caller, which gets no array.
                 Console.WriteLine(e.Message);
+                throw;
             }
             return tmp;
         }
@@ -95,11 +96,12 @@ namespace WindowsForms06
         public void WriteBinData(string FileName, byte[] ArrayOfBytes)
         {
             // FileMode.Create truncates an existing file.
-            FileStream sw = new FileStream(FileName, FileMode.Create, FileAccess.Write);
+            using (FileStream sw = new FileStream(FileName, FileMode.Create, FileAccess.Write))
+            {
+                sw.Write(ArrayOfBytes, 0, ArrayOfBytes.Length);
 
-            sw.Write(ArrayOfBytes, 0, ArrayOfBytes.Length);
-
-            sw.Close();
+                sw.Close();
+            }
         }
     }
 }

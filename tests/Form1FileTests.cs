@@ -9,14 +9,14 @@ namespace WindowsForms06
     {
         private static readonly string Hex = StandIn.Data("image1000.hex");
 
-        internal static byte[] Image(string hexFileName)
+        internal static byte[] Image(string hexFileName, int expectedStart = 0x08000000)
         {
             MyClass02 hex = new MyClass02();
             Assert.Equal(0x01, hex.ReadIntelHexString(hexFileName));
             int start;
             byte[] data;
             hex.HexToBin(out start, out data, 0x08100000);
-            Assert.Equal(0x08000000, start);
+            Assert.Equal(expectedStart, start);
             return data;
         }
 

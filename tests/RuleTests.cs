@@ -59,19 +59,21 @@ namespace WindowsForms06
             Assert.Equal(2, hex.GetDataBlockCounter(256));
         }
 
-        [Fact]
-        public void BinToHex_AcrossA64KBoundary_ReadsBackThroughHexToBin()
+        [Theory]
+        [InlineData(0x08000000, 4097)]
+        [InlineData(0x0800FE00, 33)]
+        public void BinToHex_AcrossA64KBoundary_ReadsBackThroughHexToBin(int start, int nextBlock)
         {
             byte[] data = Enumerable.Range(0, 65536 + 32).Select(i => (byte)(i * 13)).ToArray();
             string[] lines;
-            new BinToHex().CreateIntelHexStringArray(0x08000000, data, out lines);
+            new BinToHex().CreateIntelHexStringArray(start, data, out lines);
             Assert.Equal(1 + 4096 + 1 + 2 + 1, lines.Length);
-            Assert.Equal(":020000040801F1", lines[4097]);
-            Assert.StartsWith(":10000000", lines[4098]);
+            Assert.Equal(":020000040801F1", lines[nextBlock]);
+            Assert.StartsWith(":10000000", lines[nextBlock + 1]);
 
             string file = Path.GetTempFileName();
             new Streams().WriteString(file, lines);
-            Assert.Equal(data, Form1FileTests.Image(file));
+            Assert.Equal(data, Form1FileTests.Image(file, start));
         }
     }
 }
