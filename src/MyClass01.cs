@@ -70,8 +70,7 @@ namespace WindowsForms06
             // The single synchronisation byte with which the boot loader detects the baud rate. It
             // must be the first byte after reset.
             byte[] baRequest = new byte[1] { 0x7F };
-            byte[] baRecive = new byte[1];
-            byte bResponse; 
+            byte[] baReceive = new byte[1];
 
             if (_serialPort.IsOpen)
             {
@@ -91,11 +90,11 @@ namespace WindowsForms06
                     // count is reached or ReadTimeout throws.
                     while (numbOfReceivedBytes < ReadBytes)
                     {
-                        numbOfReceivedBytes += _serialPort.Read(baRecive, numbOfReceivedBytes, ReadBytes - numbOfReceivedBytes);
+                        numbOfReceivedBytes += _serialPort.Read(baReceive, numbOfReceivedBytes, ReadBytes - numbOfReceivedBytes);
                     }
                     if (numbOfReceivedBytes > 0)
                     {
-                        MyEvent(iStr.ToString("D3") + " R: " + GetTime() + " " + MessageToString(baRecive), null);
+                        MyEvent(iStr.ToString("D3") + " R: " + GetTime() + " " + MessageToString(baReceive), null);
                         iStr += 1;
                     }
                 }
@@ -112,16 +111,15 @@ namespace WindowsForms06
             }
             // On timeout or a closed port the buffer is never filled, so 0 is returned. Callers
             // see neither ACK nor NACK.
-            bResponse = baRecive[0];
-            return bResponse; 
+            return baReceive[0];
         }
 
         /// <summary>
         /// Requests iBytes bytes from iStartAddr. The length is sent as N-1 in one byte, so iBytes
-        /// must be 1..256. For example, 256 is sent as FF 00. On any failed step, Data is returned
+        /// must be 1..256. For example, 256 is sent as FF 00. On any failed step, bData is returned
         /// zero-filled.
         /// </summary>
-        public byte ReadMemory(int iStartAddr, int iBytes, out byte[] _bResponse)
+        public byte ReadMemory(int iStartAddr, int iBytes, out byte[] bData)
         {
             byte[] baRequest = new byte[2] { 0x11, 0xEE };
             byte bResponse = 0;
@@ -151,7 +149,7 @@ namespace WindowsForms06
                     }
                 }
             }
-            _bResponse = Data;
+            bData = Data;
             return bResponse;
         }
 
@@ -529,7 +527,7 @@ namespace WindowsForms06
                 // the trailing ACK. Any other reply leaves Pid at 0.
                 if ((baReceive[0] == 1)&&(baReceive[3] == ACK))
                 {
-                    usPid = (ushort)(((ushort)baReceive[1] << 8) + ((ushort)baReceive[2]));
+                    usPid = (ushort)((baReceive[1] << 8) + baReceive[2]);
                 }
             }
             Pid = usPid;
@@ -635,12 +633,11 @@ namespace WindowsForms06
         /// </summary>
         public string GetTime()
         {
-            string szTime = " ";
             DateTime dtPCTime = DateTime.Now;
-            szTime = "[" + (Convert.ToInt32(dtPCTime.Hour)).ToString("D2") + ":";
-            szTime += (Convert.ToInt32(dtPCTime.Minute)).ToString("D2") + ":";
-            szTime += (Convert.ToInt32(dtPCTime.Second)).ToString("D2") + "." ;
-            szTime += (Convert.ToInt32(dtPCTime.Millisecond)).ToString("D3") + "] ";
+            string szTime = "[" + dtPCTime.Hour.ToString("D2") + ":";
+            szTime += dtPCTime.Minute.ToString("D2") + ":";
+            szTime += dtPCTime.Second.ToString("D2") + "." ;
+            szTime += dtPCTime.Millisecond.ToString("D3") + "] ";
             return szTime;
         }
         /// <summary>
