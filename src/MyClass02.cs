@@ -206,11 +206,10 @@ namespace WindowsForms06
             int ByteCounter = GetDataByteCounter(UpperLimit);
             // Sized from the byte counter. Records are copied back to back in file order, so
             // address gaps between records do not appear in the image.
-            byte[] Array = new byte[ByteCounter];
+            byte[] BinData = new byte[ByteCounter];
             //------------------------------------------
             string tempStr = "";
             string tempStr2;
-            string tempStr3;
             int tempInt = 0;
             string temp;
             int addrbufcounter = 0;
@@ -234,9 +233,6 @@ namespace WindowsForms06
                         tempInt = Convert.ToInt32(tempStr2, 16);
                         if (tempInt < UpperLimit)
                         {
-                            tempStr3 = temp.Substring(1, 2); /* counter of bytes of data block */
-                            tempInt = Convert.ToInt32(tempStr3, 16);
-
                             /* read data block */
                             string str = temp.Substring(9, temp.Length - 11);
                             // The data field is what remains after the first 9 characters (':',
@@ -244,14 +240,14 @@ namespace WindowsForms06
                             // digits per byte.
                             for (int i = 0; i < str.Length / 2; i++)
                             {
-                                Array[addrbufcounter++] = Convert.ToByte(str.Substring(i * 2, 2), 16);
+                                BinData[addrbufcounter++] = Convert.ToByte(str.Substring(i * 2, 2), 16);
                             }
                         }
                     }
                 }
             }
             //------------------------
-            bData = Array;
+            bData = BinData;
         }
         //---------------------------------------------------
         public int GetDataBlockCounter(int BlockSize)
@@ -274,11 +270,6 @@ namespace WindowsForms06
         {
             string tempStr = "";
             string dataStr = "";
-            string bufStr = "";
-            int tempInt = 0;
-
-            /* buffer counter of bytes in data block */
-            tempStr = Temp.Substring(1, 2);
 
             /* buffer address */
             tempStr = Temp.Substring(3, 4);
@@ -286,16 +277,10 @@ namespace WindowsForms06
             // here.
             Addr = Convert.ToInt32(tempStr, 16);
 
-            /* buffer type of data record */
-            tempStr = Temp.Substring(7, 2);
-
             /* read data block */
-            tempInt = 9;
             // Same layout as in HexToBin: skip 9 characters and drop the last 2, which hold the
             // checksum.
-            dataStr = Temp.Substring(tempInt, Temp.Length - 11);
-
-            bufStr = Temp.Substring(Temp.Length - 2, 2);
+            dataStr = Temp.Substring(9, Temp.Length - 11);
 
             /* buffer data block */
             byte[] Buffer = new byte[dataStr.Length / 2];
@@ -361,10 +346,10 @@ namespace WindowsForms06
             // 0x08004000, mark only sector 0.
             int addrExtLocal = 0;
             int addrLow = 0;
-            int secrBitCtr = 0;
+            int sectBitCtr = 0;
 
-            int SttrCtr = GetStrCtr();
-            for (int i = 0; i < SttrCtr; i++)
+            int iStrCtr = GetStrCtr();
+            for (int i = 0; i < iStrCtr; i++)
             {
                 string temp = GetString(i);
                 // Record types other than 00 and 04 are skipped.
@@ -379,10 +364,10 @@ namespace WindowsForms06
                         addrLow = addrExtLocal + addrLow;
                         // The length check stops indexing past the last sector once all 12 are
                         // marked.
-                        if ((secrBitCtr < SectStartAddr.Length) && (addrLow == SectStartAddr[secrBitCtr]))
+                        if ((sectBitCtr < SectStartAddr.Length) && (addrLow == SectStartAddr[sectBitCtr]))
                         {
-                            ArClearBits[secrBitCtr] = 0x01;
-                            secrBitCtr++;
+                            ArClearBits[sectBitCtr] = 0x01;
+                            sectBitCtr++;
                         }
                         break;
   
@@ -420,7 +405,7 @@ namespace WindowsForms06
         {
             string temp = String;
             int len = temp.Length;
-            int startCategoryIndex = 0;
+            int countIndex = 0;
 
             // 11 characters is the shortest record: ':' plus 2 count, 4 address, 2 type and 2
             // checksum digits, with no data. Shorter lines return false without a message.
@@ -448,20 +433,20 @@ namespace WindowsForms06
                 }
                 string bufStr;
 
-                byte ifMinLength;
+                byte ByteCount;
 
                 string TypeRecStr;
                 uint TypeRec;
 
-                byte Check1;
-                string Check1Str;
-                byte Check2;
+                byte CalcSum;
+                string RecordSumStr;
+                byte RecordSum;
                 
-                bufStr = temp[startCategoryIndex++].ToString() + temp[startCategoryIndex++].ToString();
-                ifMinLength = Convert.ToByte(bufStr, 16);
+                bufStr = temp[countIndex++].ToString() + temp[countIndex++].ToString();
+                ByteCount = Convert.ToByte(bufStr, 16);
                 // len now excludes ':'. Removing the 10 non-data digits leaves two digits per data
                 // byte: ":020000040800F2" gives (14-10)/2 = 2.
-                if (ifMinLength != (len - 10) / 2)
+                if (ByteCount != (len - 10) / 2)
                 {
                     MessageBox.Show("Строка не соответствует формату Intel HEX !\n Неверное значение счетчика байт !");
                     return false;
@@ -475,7 +460,7 @@ namespace WindowsForms06
                         MessageBox.Show("Строка не соответствует формату Intel HEX !\n Недопустимый тип записи !"); 
                     return false;
                 }
-                Check1 = 0x00;
+                CalcSum = 0x00;
 
                 // Sums every byte except the checksum. Byte addition wraps modulo 256.
                 for (int i = 0; i < (len/2)-1; i++)
@@ -483,14 +468,14 @@ namespace WindowsForms06
                     int IndexStr;
                     IndexStr = i * 2;
                     bufStr = (temp[IndexStr].ToString()) + (temp[IndexStr + 1].ToString());
-                    Check1 += Convert.ToByte(bufStr, 16);
+                    CalcSum += Convert.ToByte(bufStr, 16);
                 }
                 // Two's complement of the sum. Example: ":020000040800F2" sums to 0x0E, ~0x0E =
                 // 0xF1, and adding 1 gives 0xF2, matching the last byte.
-                Check1 = (byte)(0x01 + (byte)~Check1);
-                Check1Str = (temp[len - 2].ToString()) + (temp[len - 1].ToString());
-                Check2 = Convert.ToByte(Check1Str, 16);
-                if (Check1 != Check2)
+                CalcSum = (byte)(0x01 + (byte)~CalcSum);
+                RecordSumStr = (temp[len - 2].ToString()) + (temp[len - 1].ToString());
+                RecordSum = Convert.ToByte(RecordSumStr, 16);
+                if (CalcSum != RecordSum)
                 {
                     // A mismatch returns false without a message.
                     return false;
